@@ -143,5 +143,157 @@ namespace torneTec.PlatformObjects
             }
         }
         #endregion
+
+        #region Controller selection and communication controller parameters
+
+        // Device properties holding the controller selection.
+        private const string DEV_PROP_VENDOR_NAME = "FlxVendorName";
+        private const string DEV_PROP_INTERFACE_NAME = "FlxInterfaceName";
+        private const string DEV_PROP_INTERFACE_SERIAL_NUMBER = "FlxInterfaceSerialNumber";
+        private const string DEV_PROP_CONTROLLER_INDEX = "FlxControllerIndex";
+        private const string DEV_PROP_AUTOMATIC_ASSIGNMENT = "FlxAutomaticAssignment";
+        private const string DEV_PROP_OFFLINE_CONFIGURATION = "FlxOfflineConfiguration";
+
+        /// <summary>
+        /// Gets the vendors and the controllers of the FlexRay hardware the device finds.
+        /// </summary>
+        /// <param name="vendorNames">names of the vendors</param>
+        /// <param name="controllers">one entry per controller</param>
+        public void GetHwInfo(out List<string> vendorNames, out List<FlexRayCtrInfo> controllers)
+        {
+            vendorNames = new List<string>();
+            controllers = new List<FlexRayCtrInfo>();
+            IFlexRayPlatformBase devFR = m_BasePlatform.Device as IFlexRayPlatformBase;
+            if (devFR != null)
+            {
+                object[] vendors;
+                object[] rows;
+                ((COMUsingPlatform)m_BasePlatform).HandleStack(devFR.GetHardwareInfo(out vendors, out rows));
+                foreach (object vendor in vendors)
+                {
+                    vendorNames.Add((string)vendor);
+                }
+                // Each row holds vendor name, interface name, serial number and controller index.
+                foreach (object[] row in rows)
+                {
+                    FlexRayCtrInfo ctrInfo = new FlexRayCtrInfo();
+                    ctrInfo.VendorName = (string)row[0];
+                    ctrInfo.InterfaceName = (string)row[1];
+                    ctrInfo.InterfaceSerialNumber = (string)row[2];
+                    ctrInfo.CtrIndex = (int)row[3];
+                    ctrInfo.InterfaceUserID = "";
+                    controllers.Add(ctrInfo);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets the parameter list of the communication controller.
+        /// </summary>
+        /// <param name="parameterList">name and value of each parameter</param>
+        public void GetCCParameterList(out List<ParameterListEntry> parameterList)
+        {
+            parameterList = new List<ParameterListEntry>();
+            IFlexRayPlatformBase devFR = m_BasePlatform.Device as IFlexRayPlatformBase;
+            if (devFR != null)
+            {
+                object[] rows;
+                ((COMUsingPlatform)m_BasePlatform).HandleStack(devFR.GetCCParameterList(out rows));
+                foreach (object[] row in rows)
+                {
+                    ParameterListEntry entry = new ParameterListEntry();
+                    entry.Name = (string)row[0];
+                    entry.Value = (string)row[1];
+                    parameterList.Add(entry);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Sets a parameter of the communication controller.
+        /// </summary>
+        /// <param name="name">full name of the parameter</param>
+        /// <param name="value">new value</param>
+        public void SetCCParameter(string name, string value)
+        {
+            IFlexRayPlatformBase devFR = m_BasePlatform.Device as IFlexRayPlatformBase;
+            if (devFR != null)
+            {
+                ((COMUsingPlatform)m_BasePlatform).HandleStack(devFR.SetCCParameter(name, value));
+            }
+        }
+
+        /// <summary>
+        /// Gets the controller stored as selected in the device.
+        /// </summary>
+        public FlexRayCtrInfo GetSelectedDeviceControllerProperties()
+        {
+            FlexRayCtrInfo ctrInfo = new FlexRayCtrInfo();
+            ctrInfo.VendorName = (string)ReadDeviceProperty(DEV_PROP_VENDOR_NAME);
+            ctrInfo.InterfaceName = (string)ReadDeviceProperty(DEV_PROP_INTERFACE_NAME);
+            ctrInfo.InterfaceSerialNumber = (string)ReadDeviceProperty(DEV_PROP_INTERFACE_SERIAL_NUMBER);
+            ctrInfo.CtrIndex = (int)ReadDeviceProperty(DEV_PROP_CONTROLLER_INDEX);
+            ctrInfo.InterfaceUserID = "";
+            return ctrInfo;
+        }
+
+        /// <summary>
+        /// Stores the controller as selected in the device.
+        /// </summary>
+        public void SetSelectedDeviceControllerProperties(FlexRayCtrInfo ctrInfo)
+        {
+            WriteDeviceProperty(DEV_PROP_VENDOR_NAME, ctrInfo.VendorName);
+            WriteDeviceProperty(DEV_PROP_INTERFACE_NAME, ctrInfo.InterfaceName);
+            WriteDeviceProperty(DEV_PROP_INTERFACE_SERIAL_NUMBER, ctrInfo.InterfaceSerialNumber);
+            WriteDeviceProperty(DEV_PROP_CONTROLLER_INDEX, ctrInfo.CtrIndex);
+        }
+
+        /// <summary>
+        /// Gets the vendor name stored with the selection.
+        /// </summary>
+        public string GetVendorNameProperty()
+        {
+            return (string)ReadDeviceProperty(DEV_PROP_VENDOR_NAME);
+        }
+
+        public bool IsAutomaticAssinmentActive()
+        {
+            return (int)ReadDeviceProperty(DEV_PROP_AUTOMATIC_ASSIGNMENT) == 1;
+        }
+
+        public void SetAutomaticAssigmentProperty(bool value)
+        {
+            WriteDeviceProperty(DEV_PROP_AUTOMATIC_ASSIGNMENT, value ? 1 : 0);
+        }
+
+        public bool IsOfflineConfiguration()
+        {
+            return (int)ReadDeviceProperty(DEV_PROP_OFFLINE_CONFIGURATION) == 1;
+        }
+
+        public void SetOfflineConfigurationProperty(bool value)
+        {
+            WriteDeviceProperty(DEV_PROP_OFFLINE_CONFIGURATION, value ? 1 : 0);
+        }
+
+        private object ReadDeviceProperty(string name)
+        {
+            object value;
+            if (!m_BasePlatform.GetDevicePropertyValue(name, out value))
+            {
+                throw new System.Runtime.InteropServices.COMException(torneTec.PlatformObjects.Common.Resources.CommonResources.IDS_EXCEPT_PROP_READ_ERROR);
+            }
+            return value;
+        }
+
+        private void WriteDeviceProperty(string name, object value)
+        {
+            if (!m_BasePlatform.SetDevicePropertyValue(name, value))
+            {
+                throw new System.Runtime.InteropServices.COMException(torneTec.PlatformObjects.Common.Resources.CommonResources.IDS_EXCEPT_PROP_WRITE_ERROR);
+            }
+        }
+
+        #endregion
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using torneTec.PlatformObjects.InterfaceSelection;
 
-namespace torneTec.PlatformObjects
+namespace torneTec.PlatformObjects.FlexRay
 {
   internal static class FlexRayRangeCheckHelper
   {

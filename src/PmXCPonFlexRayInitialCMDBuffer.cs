@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 
 using torneTec.Common.Automation;
-using torneTec.Platform;
 using torneTec.PlatformManagement.Automation;
 using torneTec.PlatformObjects;
 using torneTec.PlatformObjects.FlexRaySettings.Buffer;

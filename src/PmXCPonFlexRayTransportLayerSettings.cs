@@ -9,13 +9,11 @@ using System.Runtime.InteropServices;
 using torneTec.Common;
 using torneTec.Common.Automation;
 using torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib.XCP;
-using torneTec.Platform;
 using torneTec.PlatformManagement;
 using torneTec.PlatformManagement.Automation;
 using torneTec.PlatformManagement.PlatformObjects;
 using torneTec.PlatformObjects;
 using torneTec.PlatformObjects.Common.Resources;
-using torneTec.PlatformObjects.XCP.Resources;
 using torneTec.PlatformObjects.XCP;
 using torneTec.Visualization;
 using torneTec.Visualization.PropertyGrid;
@@ -535,7 +533,7 @@ namespace torneTec.PlatformObjects
         /// Typed as DeviceExtensionBase, so only base-class members are used here, although the
         /// constructor takes an XcpOnFlexRayPlatform.
         /// </summary>
-        private torneTec.PlatformManagement.PlatformObjects.DeviceExtensionBase m_basePlatform = null;
+        private DeviceExtensionBase m_basePlatform = null;
         private PmXCPonFlexRayCounterSettings m_CounterSettings = null;
         private TransportLayerLogging m_TransportLayerLogging = null;
         public event PropertyChangedEventHandler PropertyChanged;

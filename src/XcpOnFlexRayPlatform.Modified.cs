@@ -12,7 +12,7 @@ using torneTec.Visualization.PropertyGrid;
 using torneTec.PlatformObjects.XCP;
 using torneTec.PlatformObjects.FlexRay;
 using torneTec.PlatformObjects.FlexRaySettings;
-using torneTec.PlatformObjects.UITypeEditors;
+using torneTec.PlatformObjects.InterfaceSelection;
 using torneTec.PlatformManagement;
 using torneTec.PlatformManagement.Automation;
 

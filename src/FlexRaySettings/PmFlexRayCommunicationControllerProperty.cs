@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using torneTec.Visualization;
 using torneTec.Visualization.PropertyGrid;
 using torneTec.Common.Automation;
-using torneTec.PlatformBase;
 using torneTec.PlatformManagement.Automation;
 using torneTec.PlatformObjects.FlexRay;
 

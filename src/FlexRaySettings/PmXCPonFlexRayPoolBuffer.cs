@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DEVICELib;
-using XGridTypes;
 using torneTec.PlatformManagement.Automation;
 using System.ComponentModel;
 using torneTec.PlatformObjects;

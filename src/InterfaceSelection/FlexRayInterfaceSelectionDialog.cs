@@ -2,7 +2,6 @@ namespace torneTec.PlatformObjects.InterfaceSelection
 {
     using System;
     using System.Windows.Forms;
-    using Common.Automation;
     using Common;
 
     /// <summary>

@@ -3,12 +3,9 @@ using torneTec.PlatformManagement.Automation;
 using System.Reflection;
 using torneTec.PlatformManagement.PlatformObjects;
 using torneTec.PlatformObjects.FlexRay;
-using torneTec.PlatformManagement.PlatformObjects.Settings.Tree.Interfaces;
 
 namespace torneTec.PlatformObjects.FlexRaySettings.Buffer
 {
-    using GetChannel = PmXCPonFlexRayChannel.GetChannel;
-    using SetChannel = PmXCPonFlexRayChannel.SetChannel;
 
     using torneTec.Common.Automation;
     using STACallWrapper = torneTec.Common.Automation.STAInvoker.STACallWrapper<PlatformManagement.Automation.FlexRayChannel>;
@@ -20,7 +17,7 @@ namespace torneTec.PlatformObjects.FlexRaySettings.Buffer
     public partial class PmXCPonFlexRayChannel : IPmXCPonFlexRayChannel
 
     {
-        private DeviceExtension.DeviceExtensionBase m_platform;
+        private DeviceExtensionBase m_platform;
         private GetChannel m_GetChannel;
         private SetChannel m_SetChannel;
         private STAInvoker m_STAInvoker = new STAInvoker();
@@ -28,7 +25,7 @@ namespace torneTec.PlatformObjects.FlexRaySettings.Buffer
         /// Both delegates are stored unchecked; a null one fails only on the first read or write of
         /// Value.
         /// </summary>
-        public PmXCPonFlexRayChannel(DeviceExtension.DeviceExtensionBase platform, GetChannel getChannelFkt, SetChannel setChannelFkt)
+        public PmXCPonFlexRayChannel(DeviceExtensionBase platform, GetChannel getChannelFkt, SetChannel setChannelFkt)
         {
             m_platform = platform;
             m_GetChannel = getChannelFkt;

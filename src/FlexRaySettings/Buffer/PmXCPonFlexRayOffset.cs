@@ -2,14 +2,11 @@ using System;
 using torneTec.PlatformManagement.Automation;
 using torneTec.Common;
 using torneTec.PlatformObjects.FlexRay;
-using torneTec.PlatformBase;
 
 namespace torneTec.PlatformObjects.FlexRaySettings.Buffer
 {
     #region Class PmXCPonFlexRayOffset
 
-    public delegate int GetOffset();
-    public delegate void SetOffset(int value);
 
     /// <summary>
     /// Implements the IPmXCPonFlexRayOffset interface.

@@ -1,13 +1,10 @@
 using System;
 using torneTec.PlatformManagement.Automation;
 using torneTec.PlatformManagement.PlatformObjects;
-using torneTec.PlatformManagement.PlatformObjects.Settings.Tree.Interfaces;
 using torneTec.PlatformObjects.FlexRay;
 
 namespace torneTec.PlatformObjects.FlexRaySettings.Buffer
 {
-    using GetSlotID = PmXCPonFlexRaySlotID.GetSlotID;
-    using SetSlotID = PmXCPonFlexRaySlotID.SetSlotID;
 
     using torneTec.Common.Automation;
 
@@ -17,7 +14,7 @@ namespace torneTec.PlatformObjects.FlexRaySettings.Buffer
 
     public partial class PmXCPonFlexRaySlotID : IPmXCPonFlexRaySlotID
     {
-        private DeviceExtension.DeviceExtensionBase m_platform;
+        private DeviceExtensionBase m_platform;
         private GetSlotID m_GetSlotId;
         private SetSlotID m_SetSlotId;
 
@@ -127,7 +124,7 @@ namespace torneTec.PlatformObjects.FlexRaySettings.Buffer
         /// re-dispatched through it.
         /// </summary>
         private STAInvoker m_STAInvoker = new STAInvoker();
-        public PmXCPonFlexRaySlotID(DeviceExtension.DeviceExtensionBase platform, GetSlotID getSlotIdFkt, SetSlotID setSlotIdFkt)
+        public PmXCPonFlexRaySlotID(DeviceExtensionBase platform, GetSlotID getSlotIdFkt, SetSlotID setSlotIdFkt)
         {
             m_platform = platform;
             m_GetSlotId = getSlotIdFkt;
