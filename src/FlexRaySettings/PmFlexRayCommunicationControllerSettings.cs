@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using torneTec.PlatformManagement.Automation;
+using torneTec.Visualization.PropertyGrid;
 
 namespace torneTec.PlatformObjects.FlexRaySettings
 {
@@ -11,7 +12,7 @@ namespace torneTec.PlatformObjects.FlexRaySettings
   [ComDefaultInterfaceAttribute(typeof(IPmFlexRayCommunicationControllerSettings))]
   [ClassInterfaceAttribute(ClassInterfaceType.AutoDispatch)]
   [ComVisible(true)]
-  public class PmFlexRayCommunicationControllerSettings : System.Collections.ArrayList, IPmFlexRayCommunicationControllerSettings
+  public class PmFlexRayCommunicationControllerSettings : System.Collections.ArrayList, IPmFlexRayCommunicationControllerSettings, IPropertyGridBaseList
   {
     private DeviceExtensionBase m_BasePlatform;
     // The listed properties by their full parameter names

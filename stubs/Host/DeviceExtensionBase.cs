@@ -3,6 +3,7 @@
 // automation flag, the device found by the platform's device GUID and its property store, and help.
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -20,15 +21,18 @@ namespace torneTec.PlatformObjects
         /// <summary>Raised when a platform asks the host to show a help topic.</summary>
         public static event Action<DeviceExtensionBase, int> HelpRequested;
 
+        [Browsable(false)]
         public ConnectionState ConnectionState { get; protected set; }
 
         /// <summary>True while an AutomationFlag(true) lives on the calling thread.</summary>
+        [Browsable(false)]
         public bool IsAutomated
         {
             get { return AutomationFlag.IsSet; }
         }
 
         /// <summary>The device named by GetDeviceGuid(), or null when none is installed.</summary>
+        [Browsable(false)]
         public object Device
         {
             get
@@ -48,11 +52,13 @@ namespace torneTec.PlatformObjects
         }
 
         /// <summary>The host's submodule number of this platform.</summary>
+        [Browsable(false)]
         public int SubModuleNumber
         {
             get { return GetSubModuleNumber(); }
         }
 
+        [Browsable(false)]
         public abstract PlatformType ProvidedPlatformType { get; }
 
         public void CheckDeviceStateDisconnected()

@@ -3,6 +3,7 @@
 // operations with the platform's events, the host's base wizard pages, the XCP counter settings and
 // the transport layer logging settings.
 using System;
+using System.ComponentModel;
 using System.Runtime.InteropServices;
 using torneTec.Common.Private;
 using torneTec.Common.Wizard;
@@ -18,35 +19,61 @@ namespace torneTec.PlatformObjects.XCP
         {
         }
 
+        [Browsable(false)]
         public IPmXCPSettings XCPSettings { get { return null; } }
+        [Browsable(false)]
         public IPmMemorySegments MemorySegments { get { return null; } }
+        [Browsable(false)]
         public IPmXCPSlaveIdentifications SlaveIdentification { get { return null; } }
+        [Browsable(false)]
         public IPmXCPSessionStates SessionStates { get { return null; } }
+        [Browsable(false)]
         public IPmXCPResourceProtectionStates ResourceProtectionStates { get { return null; } }
+        [Browsable(false)]
         public IPmXCPResources Resources { get { return null; } }
+        [Browsable(false)]
         public object VariableDescriptions { get { return null; } }
+        [Browsable(false)]
         public object ActiveVariableDescription { get { return null; } }
 
+        [Browsable(false)]
         public string Name { get { return ProvidedPlatformType.ToString(); } }
+        [Browsable(false)]
         public string DisplayName { get { return Name; } }
+        [Browsable(false)]
         public string UniqueName { get { return Name + "_" + SubModuleNumber; } }
+        [Browsable(false)]
         public bool IsAssignable { get { return ConnectionState == ConnectionState.Disconnected; } }
+        [Browsable(false)]
         public Capabilities Capabilities { get { return Capabilities.Measurement | Capabilities.Calibration; } }
+        [Browsable(false)]
         public PlatformType Type { get { return ProvidedPlatformType; } }
+        [Browsable(false)]
         public PageConcept PageConcept { get { return PageConcept.WorkingAndReferencePage; } }
 
+        [Browsable(false)]
         public PlatformCalibrationState CalibrationState { get; private set; }
+        [Browsable(false)]
         public PlatformProposedCalibrationState ProposedCalibrationState { get; private set; }
+        [Browsable(false)]
         public PlugState PlugState { get; private set; }
+        [Browsable(false)]
         public MeasurementState MeasurementState { get; private set; }
+        [Browsable(false)]
         public bool QuickStartPrepared { get; private set; }
 
         /// <summary>The following values come from the device (ECU image and XCP slave).</summary>
+        [Browsable(false)]
         public string ECUImageFullPath { get { return DeviceString("ECUImageFullPath"); } }
+        [Browsable(false)]
         public string EPK_ECU { get { return DeviceString("EPK_ECU"); } }
+        [Browsable(false)]
         public string EPK_Image { get { return DeviceString("EPK_Image"); } }
+        [Browsable(false)]
         public string EPK_A2L { get { return DeviceString("EPK_A2L"); } }
+        [Browsable(false)]
         public string TransportLayerVersion { get { return DeviceString("TransportLayerVersion"); } }
+        [Browsable(false)]
         public string ProtocolLayerVersion { get { return DeviceString("ProtocolLayerVersion"); } }
 
         /// <summary>The host's own pages for the purpose, in their order.</summary>
