@@ -58,7 +58,7 @@ namespace torneTec.PlatformObjects.InterfaceSelection
         public override string ToString()
         {
             // For example, index 1 yields "<vendor>, <interface text>, Controller 1".
-            return GetVendorNameProperty() + ", " + Interface.ToString() + ", Controller " + ControllerIndex;
+            return Interface.Vendor.Name + ", " + Interface.ToString() + ", Controller " + ControllerIndex;
         }
 
         /// <summary>

@@ -74,7 +74,8 @@ namespace torneTec.PlatformObjects.InterfaceSelection
         /// </summary>
         private void UpdateControllerCollection()
         {
-            // add all controllers to Controller collection, that are not in it yet
+            // rebuild the Controller collection from the controllers of the vendor tree
+            m_Controllers.Clear();
             foreach (PmFlexRayInterfaceVendor vendor in m_Vendors)
             {
                 foreach (PmFlexRayInterface Interface in vendor.AvailableInterfaces)
@@ -96,8 +97,6 @@ namespace torneTec.PlatformObjects.InterfaceSelection
                         }
                         if (!controllerNew)
                         {
-                            // This pass only adds. A controller that later drops out of the vendor
-                            // tree stays in m_Controllers.
                             m_Controllers.Add(controller);
                         }
                     }
@@ -190,6 +189,10 @@ namespace torneTec.PlatformObjects.InterfaceSelection
                             {
                                 controllerIsAvailable = true;
                             }
+                        }
+                        if (!controllerIsAvailable)
+                        {
+                            removableControllers.Add(controller);
                         }
                     }
                     PmFlexRayControllers HwControllers_loc = (PmFlexRayControllers)Interface.Controllers;
