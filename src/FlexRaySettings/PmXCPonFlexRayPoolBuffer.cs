@@ -207,7 +207,18 @@ namespace torneTec.PlatformObjects.FlexRaySettings
                         // buffer id has usually no influence on automation otherwise
                         throw new System.Runtime.InteropServices.COMException(Properties.Resources.IDS_EXCEPT_BUFFER_ID_EXISTS);
                     }
-                    if (intValue > m_BufferIdentifier)
+                    if (intValue < m_BufferIdentifier)
+                    {
+                        for (nextFreePreviousBufferId = intValue - 1; nextFreePreviousBufferId > -1; nextFreePreviousBufferId--)
+                        {
+                            if (m_PoolBufferCollection.ItemByBufferIdentifier(nextFreePreviousBufferId) == null)
+                            {
+                                intValue = nextFreePreviousBufferId;
+                                break;
+                            }
+                        }
+                    }
+                    if (m_PoolBufferCollection.ItemByBufferIdentifier(intValue) != null)
                     {
                         //get an available id, starting from the actual id
                         for (nextFreeBufferId = intValue + 1; nextFreeBufferId < byte.MaxValue; nextFreeBufferId++)
@@ -215,17 +226,6 @@ namespace torneTec.PlatformObjects.FlexRaySettings
                             if (m_PoolBufferCollection.ItemByBufferIdentifier(nextFreeBufferId) == null)
                             {
                                 intValue = nextFreeBufferId;
-                                break;
-                            }
-                        }
-                    }
-                    else
-                    {
-                        for (nextFreePreviousBufferId = intValue - 1; nextFreePreviousBufferId > -1; nextFreePreviousBufferId--)
-                        {
-                            if (m_PoolBufferCollection.ItemByBufferIdentifier(nextFreePreviousBufferId) == null)
-                            {
-                                intValue = nextFreePreviousBufferId;
                                 break;
                             }
                         }
@@ -241,7 +241,7 @@ namespace torneTec.PlatformObjects.FlexRaySettings
                 m_BufferIdentifier = intValue;
 
                 if (propertyChanged != null)
-                    propertyChanged(this, new PropertyChangedEventArgs("BufferIdentifierForGrid"));
+                    propertyChanged(this, new PropertyChangedEventArgs("BufferIdentifier"));
             }
         }
 
