@@ -301,9 +301,9 @@ namespace torneTec.PlatformObjects
 
         /// <summary>
         /// Lets the device validate, and possibly adjust, a value before it is written. Returns
-        /// false only when the device is not an IXcpPlatformBase, and the caller then writes
-        /// nothing. ValueToWrite is boxed and passed by ref so the verifier can substitute a
-        /// corrected value.
+        /// false when the device is not an IXcpPlatformBase or refuses a value edited in the grid,
+        /// and the caller then writes nothing. ValueToWrite is boxed and passed by ref so the
+        /// verifier can substitute a corrected value.
         /// </summary>
         private bool VerifyDevicePropertyValueAndCorrect(int propertyId, ref Object ValueToWrite)
         {
@@ -326,7 +326,7 @@ namespace torneTec.PlatformObjects
                         throw e;
                     }
                     else
-                        isValueAccepted = false;
+                        return false;
                 }
                 // A non-null correctedValue means the device adjusted the value. Automation
                 // rejects it with ArgumentException, while the grid takes the corrected value. For
