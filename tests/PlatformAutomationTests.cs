@@ -1,8 +1,8 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Threading;
-using System.Windows.Forms;
 using torneTec.PlatformManagement.Automation;
 using torneTec.PlatformObjects;
 using Xunit;
@@ -92,19 +92,15 @@ namespace XcpOnFlexRay.Tests
         public void CallsFromAnotherThreadRunOnThePlatformThreadUnderTheAutomationFlag()
         {
             XcpOnFlexRayPlatform platform = null;
-            SynchronizationContext context = null;
+            QueueContext context = new QueueContext();
             ManualResetEvent created = new ManualResetEvent(false);
             Thread platformThread = new Thread(() =>
             {
-                using (new Control())
-                {
-                    context = SynchronizationContext.Current;
-                    platform = new XcpOnFlexRayPlatform();
-                    created.Set();
-                    Application.Run();
-                }
+                SynchronizationContext.SetSynchronizationContext(context);
+                platform = new XcpOnFlexRayPlatform();
+                created.Set();
+                context.Run();
             });
-            platformThread.SetApartmentState(ApartmentState.STA);
             platformThread.Start();
             created.WaitOne();
             try
@@ -127,8 +123,36 @@ namespace XcpOnFlexRay.Tests
             }
             finally
             {
-                context.Post(delegate { Application.ExitThread(); }, null);
+                context.Complete();
                 platformThread.Join();
+            }
+        }
+
+        /// <summary>Runs what is sent to it, one after the other, on the thread that calls Run.</summary>
+        private class QueueContext : SynchronizationContext
+        {
+            private readonly BlockingCollection<Action> m_Queue = new BlockingCollection<Action>();
+
+            public override void Send(SendOrPostCallback callback, object state)
+            {
+                using (ManualResetEventSlim done = new ManualResetEventSlim())
+                {
+                    m_Queue.Add(() => { callback(state); done.Set(); });
+                    done.Wait();
+                }
+            }
+
+            public void Run()
+            {
+                foreach (Action action in m_Queue.GetConsumingEnumerable())
+                {
+                    action();
+                }
+            }
+
+            public void Complete()
+            {
+                m_Queue.CompleteAdding();
             }
         }
 
