@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using torneTec.Devices.XcpOnFlexRay;
+using torneTec.PlatformObjects;
 using Xunit;
 
 namespace XcpOnFlexRay.Tests
@@ -31,6 +32,17 @@ namespace XcpOnFlexRay.Tests
         {
             Environment.SetEnvironmentVariable(XcpOnFlexRayDevice.DataFileVariable, null);
             File.Delete(m_Path);
+        }
+    }
+
+    internal static class DeviceValues
+    {
+        /// <summary>The value the platform's device holds under the name.</summary>
+        public static object DeviceValue(this DeviceExtensionBase platform, string name)
+        {
+            object value;
+            Assert.True(platform.GetDevicePropertyValue(name, out value));
+            return value;
         }
     }
 }

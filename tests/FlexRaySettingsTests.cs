@@ -22,13 +22,6 @@ namespace XcpOnFlexRay.Tests
             m_Automation = ((IPmXCPonFlexRayPlatform)m_Platform).FlexRaySettings;
         }
 
-        private object Device(string name)
-        {
-            object value;
-            Assert.True(m_Platform.GetDevicePropertyValue(name, out value));
-            return value;
-        }
-
         [Fact]
         public void ControllerConfigurationMapsEachMethodToItsDeviceString()
         {
@@ -42,7 +35,7 @@ namespace XcpOnFlexRay.Tests
             foreach (var method in methods)
             {
                 m_Automation.ControllerConfiguration = method.Item1;
-                Assert.Equal(method.Item2, Device("ConfigurationMethod"));
+                Assert.Equal(method.Item2, m_Platform.DeviceValue("ConfigurationMethod"));
                 Assert.Equal(method.Item1, m_Automation.ControllerConfiguration);
             }
             Assert.Throws<ArgumentException>(() => m_Automation.ControllerConfiguration = (FlexRayControllerConfiguration)9);
@@ -66,12 +59,12 @@ namespace XcpOnFlexRay.Tests
 
             m_Automation.ControllerConfiguration = FlexRayControllerConfiguration.FlexRayControllerConfigurationChiFile;
             m_Automation.ExternalConfigurationFileFullPath = "cluster.chi";
-            Assert.Equal("cluster.chi", Device("ChiFilename"));
+            Assert.Equal("cluster.chi", m_Platform.DeviceValue("ChiFilename"));
             Assert.Equal("cluster.chi", m_Automation.ExternalConfigurationFileFullPath);
 
             ((IPmXCPonFlexRayPlatform)m_Platform).Connect();
             Assert.Throws<InvalidOperationException>(() => m_Automation.ExternalConfigurationFileFullPath = "other.chi");
-            Assert.Equal("cluster.chi", Device("ChiFilename"));
+            Assert.Equal("cluster.chi", m_Platform.DeviceValue("ChiFilename"));
         }
 
         [Fact]
@@ -82,7 +75,7 @@ namespace XcpOnFlexRay.Tests
 
             Assert.Equal(FlexRayControllerConfiguration.FlexRayControllerConfigurationChiFile, m_Automation.ControllerConfiguration);
             m_Automation.ExternalConfigurationFileFullPath = "cluster.chi";
-            Assert.Equal("cluster.chi", Device("ChiFilename"));
+            Assert.Equal("cluster.chi", m_Platform.DeviceValue("ChiFilename"));
         }
 
         [Fact]
@@ -90,12 +83,12 @@ namespace XcpOnFlexRay.Tests
         {
             IPmXCPonFlexRayKeySlotUsage keySlot = m_Automation.KeySlot;
             keySlot.Type = FlexRayKeySlotUsageType.FlexRayKSU_Sync;
-            Assert.Equal("SYNC", Device("KeySlotUsageType"));
+            Assert.Equal("SYNC", m_Platform.DeviceValue("KeySlotUsageType"));
             keySlot.Type = FlexRayKeySlotUsageType.FlexRayKSU_StartupSync;
-            Assert.Equal("STARTUP-SYNC", Device("KeySlotUsageType"));
+            Assert.Equal("STARTUP-SYNC", m_Platform.DeviceValue("KeySlotUsageType"));
             Assert.Equal(FlexRayKeySlotUsageType.FlexRayKSU_StartupSync, keySlot.Type);
             keySlot.Type = FlexRayKeySlotUsageType.FlexRayKSU_None;
-            Assert.Equal("NONE", Device("KeySlotUsageType"));
+            Assert.Equal("NONE", m_Platform.DeviceValue("KeySlotUsageType"));
             m_Platform.SetDevicePropertyValue("KeySlotUsageType", "");
             Assert.Equal(FlexRayKeySlotUsageType.FlexRayKSU_None, keySlot.Type);
             m_Platform.SetDevicePropertyValue("KeySlotUsageType", "ASYNC");
@@ -103,7 +96,7 @@ namespace XcpOnFlexRay.Tests
 
             keySlot.SlotIdentifier = 2047;
             Assert.Throws<ArgumentException>(() => keySlot.SlotIdentifier = 2048);
-            Assert.Equal(2047, Device("KeySlotUsageSlotId"));
+            Assert.Equal(2047, m_Platform.DeviceValue("KeySlotUsageSlotId"));
             m_Platform.FlexRaySettings.KeySlot.SlotIdentifier = -5;
             Assert.Equal(0, keySlot.SlotIdentifier);
         }
@@ -150,14 +143,14 @@ namespace XcpOnFlexRay.Tests
                     m_Automation.ControllerConfiguration = FlexRayControllerConfiguration.FlexRayControllerConfigurationChiFile);
                 Assert.Equal("configuration is locked", veto.Message);
                 Assert.Throws<InvalidOperationException>(() => m_Automation.KeySlot.SlotIdentifier = 5);
-                Assert.Equal("Fibex File referenced by A2L", Device("ConfigurationMethod"));
-                Assert.Equal(1, Device("KeySlotUsageSlotId"));
+                Assert.Equal("Fibex File referenced by A2L", m_Platform.DeviceValue("ConfigurationMethod"));
+                Assert.Equal(1, m_Platform.DeviceValue("KeySlotUsageSlotId"));
 
                 AppDomain.CurrentDomain.SetData(ConfigurationAllowed, new object[] { false, null });
                 m_Automation.KeySlot.SlotIdentifier = 5;
                 AppDomain.CurrentDomain.SetData(ConfigurationAllowed, new object[] { true, "allowed" });
                 m_Automation.KeySlot.SlotIdentifier = 6;
-                Assert.Equal(6, Device("KeySlotUsageSlotId"));
+                Assert.Equal(6, m_Platform.DeviceValue("KeySlotUsageSlotId"));
             }
             finally
             {

@@ -10,29 +10,22 @@ namespace XcpOnFlexRay.Tests
     {
         private readonly XcpOnFlexRayPlatform m_Platform = new XcpOnFlexRayPlatform();
 
-        private object Device(string name)
-        {
-            object value;
-            Assert.True(m_Platform.GetDevicePropertyValue(name, out value));
-            return value;
-        }
-
         [Fact]
         public void TransportLayerSettingsReachTheDevice()
         {
             IPmXCPonFlexRayTransportLayerSettings automation = ((IPmXCPonFlexRayPlatform)m_Platform).XCPonFlexRayTransportLayerSettings;
 
             automation.MessageBufferSize = 8192;
-            Assert.Equal(8192, Device("MessageBufferSize"));
+            Assert.Equal(8192, m_Platform.DeviceValue("MessageBufferSize"));
             automation.InterpolateTimeStampValues = false;
-            Assert.Equal("0", Device("TimeStampsInterpolation"));
+            Assert.Equal("0", m_Platform.DeviceValue("TimeStampsInterpolation"));
             Assert.False(automation.InterpolateTimeStampValues);
             foreach (var priority in new[] { Tuple.Create(XCPThreadPriority.ThreadPriorityHighest, "THREAD_PRIORITY_HIGHEST"),
                                              Tuple.Create(XCPThreadPriority.ThreadPriorityHigher, "THREAD_PRIORITY_ABOVE_NORMAL"),
                                              Tuple.Create(XCPThreadPriority.ThreadPriorityNormal, "THREAD_PRIORITY_NORMAL") })
             {
                 automation.CommunicationThreadPriority = priority.Item1;
-                Assert.Equal(priority.Item2, Device("MeaurementThreadPriority"));
+                Assert.Equal(priority.Item2, m_Platform.DeviceValue("MeaurementThreadPriority"));
                 Assert.Equal(priority.Item1, automation.CommunicationThreadPriority);
             }
             automation.CounterSettings.PacketCounterValidation = false;
@@ -49,12 +42,12 @@ namespace XcpOnFlexRay.Tests
 
             Assert.Throws<ArgumentException>(() => automation.MessageBufferSize = 70000);
             Assert.Throws<ArgumentException>(() => automation.MessageBufferSize = 0);
-            Assert.Equal(4096, Device("MessageBufferSize"));
+            Assert.Equal(4096, m_Platform.DeviceValue("MessageBufferSize"));
 
             m_Platform.XCPonFlexRayTransportLayerSettings.MessageBufferSize = 0;
-            Assert.Equal(4096, Device("MessageBufferSize"));
+            Assert.Equal(4096, m_Platform.DeviceValue("MessageBufferSize"));
             m_Platform.XCPonFlexRayTransportLayerSettings.MessageBufferSize = 70000;
-            Assert.Equal(65536, Device("MessageBufferSize"));
+            Assert.Equal(65536, m_Platform.DeviceValue("MessageBufferSize"));
         }
 
         [Fact]
@@ -67,7 +60,7 @@ namespace XcpOnFlexRay.Tests
             m_Platform.SetDevicePropertyValue("MaxFileSize", 4096);
             m_Platform.SetDevicePropertyValue("NAX", 7);
 
-            Assert.Equal("traces", Device("LogFileDir"));
+            Assert.Equal("traces", m_Platform.DeviceValue("LogFileDir"));
             Assert.Equal("traces", logging.LogFileDir);
             Assert.Equal(4096, logging.MaxFileSize);
         }
@@ -78,7 +71,7 @@ namespace XcpOnFlexRay.Tests
             IPmXCPonFlexRayGeneralSettings automation = ((IPmXCPonFlexRayPlatform)m_Platform).GeneralSettings;
 
             ((XCPonFlexRayGeneralSettings)automation).StartUnplugged = true;
-            Assert.Equal(1, Device("StartUnplugged"));
+            Assert.Equal(1, m_Platform.DeviceValue("StartUnplugged"));
             Assert.True(m_Platform.GeneralSettings.StartUnplugged);
             m_Platform.SetDevicePropertyValue("StartUnplugged", 2);
             Assert.False(m_Platform.GeneralSettings.StartUnplugged);
@@ -113,9 +106,9 @@ namespace XcpOnFlexRay.Tests
             Assert.Throws<InvalidOperationException>(() => automation.FlexRaySettings.KeySlot.Type = FlexRayKeySlotUsageType.FlexRayKSU_Sync);
             Assert.Throws<InvalidOperationException>(() => automation.XCPonFlexRaySettings.PoolBuffers.Item(0).DAQ = FlexRayPacketAssignmentType.STIM);
 
-            Assert.Equal("1", Device("TimeStampsInterpolation"));
-            Assert.Equal(4096, Device("MessageBufferSize"));
-            Assert.Equal(0, Device("StartUnplugged"));
+            Assert.Equal("1", m_Platform.DeviceValue("TimeStampsInterpolation"));
+            Assert.Equal(4096, m_Platform.DeviceValue("MessageBufferSize"));
+            Assert.Equal(0, m_Platform.DeviceValue("StartUnplugged"));
         }
     }
 }

@@ -21,13 +21,6 @@ namespace XcpOnFlexRay.Tests
             m_Automation = ((IPmXCPonFlexRayPlatform)m_Platform).XCPonFlexRaySettings;
         }
 
-        private object Device(string name)
-        {
-            object value;
-            Assert.True(m_Platform.GetDevicePropertyValue(name, out value));
-            return value;
-        }
-
         private int[] DevicePoolBufferIds()
         {
             object[] rows;
@@ -47,8 +40,8 @@ namespace XcpOnFlexRay.Tests
             m_Automation.PacketAlignment = FlexRayPacketAlignment.FlexRayPacketAlignment16Bit;
             m_Platform.XCPonFlexRaySettings.SelectedClusterIdentifier = "Chassis_FlexRay";
 
-            Assert.Equal(255, Device("NAX"));
-            Assert.Equal(65535, Device("T1_FLX"));
+            Assert.Equal(255, m_Platform.DeviceValue("NAX"));
+            Assert.Equal(65535, m_Platform.DeviceValue("T1_FLX"));
             Assert.Equal(FlexRayHeaderType.FlexRayHeaderTypeExtended, m_Automation.HeaderType);
             Assert.Equal(FlexRayPacketAlignment.FlexRayPacketAlignment16Bit, m_Automation.PacketAlignment);
             Assert.Equal("Chassis_FlexRay", m_Automation.SelectedClusterIdentifier);
@@ -70,7 +63,7 @@ namespace XcpOnFlexRay.Tests
             command.Channel.Value = FlexRayChannel.FlexRayChannelB;
             command.Length.Value = 254;
             Assert.Equal(new object[] { 2047, 63, FlexRayCycleRepetitionCount.FlexRayCycleRepetitionCount64, FlexRayChannel.FlexRayChannelB, 254 },
-                new[] { "SlotId", "CycleCounter", "CycleRepetition", "Channel", "Length" }.Select(key => Device("InitialCmdBuffer" + key)));
+                new[] { "SlotId", "CycleCounter", "CycleRepetition", "Channel", "Length" }.Select(key => m_Platform.DeviceValue("InitialCmdBuffer" + key)));
 
             IPmXCPonFlexRayInitialRES_ERRBuffer response = m_Automation.InitialRES_ERRBuffer;
             response.SlotIdentifier.Value = 12;
@@ -80,7 +73,7 @@ namespace XcpOnFlexRay.Tests
             response.Length.Value = 8;
             response.DAQ = FlexRayPacketAssignmentType.Daq_Packet;
             Assert.Equal(new object[] { 12, 2, FlexRayCycleRepetitionCount.FlexRayCycleRepetitionCount8, FlexRayChannel.FlexRayChannelA, 8 },
-                new[] { "SlotId", "CycleCounter", "CycleRepetition", "Channel", "Length" }.Select(key => Device("InitialResErrBuffer" + key)));
+                new[] { "SlotId", "CycleCounter", "CycleRepetition", "Channel", "Length" }.Select(key => m_Platform.DeviceValue("InitialResErrBuffer" + key)));
             Assert.Equal(FlexRayPacketAssignmentType.Daq_Packet, response.DAQ);
             Assert.Equal(FlexRayLPDUItemType.STATIC, response.SlotIdentifier.Type);
 
