@@ -108,7 +108,23 @@ namespace torneTec.PlatformObjects
     /// </summary>
     internal static class DeviceRegistry
     {
+        private static readonly Dictionary<Guid, Type> s_DeviceTypes = new Dictionary<Guid, Type>();
+
         public static object Create(Guid deviceGuid)
+        {
+            Type deviceType;
+            lock (s_DeviceTypes)
+            {
+                if (!s_DeviceTypes.TryGetValue(deviceGuid, out deviceType))
+                {
+                    deviceType = Find(deviceGuid);
+                    s_DeviceTypes[deviceGuid] = deviceType;
+                }
+            }
+            return deviceType == null ? null : Activator.CreateInstance(deviceType);
+        }
+
+        private static Type Find(Guid deviceGuid)
         {
             List<Assembly> assemblies = new List<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
             string folder = Path.GetDirectoryName(new Uri(typeof(DeviceRegistry).Assembly.CodeBase).LocalPath);
@@ -138,7 +154,7 @@ namespace torneTec.PlatformObjects
                     GuidAttribute guid = (GuidAttribute)Attribute.GetCustomAttribute(type, typeof(GuidAttribute));
                     if (guid != null && type.IsClass && !type.IsAbstract && new Guid(guid.Value) == deviceGuid)
                     {
-                        return Activator.CreateInstance(type);
+                        return type;
                     }
                 }
             }
