@@ -7,9 +7,10 @@ namespace torneTec.PlatformManagement.Automation
 {
     public enum ConnectionState
     {
-        Disconnected = 0,
-        Connected = 1,
-        ConnectionStateDisconnected = Disconnected
+        // The other name of Disconnected comes first, so that Disconnected is the one shown.
+        ConnectionStateDisconnected = 0,
+        Disconnected = ConnectionStateDisconnected,
+        Connected = 1
     }
 
     public enum FlexRayChannel
