@@ -23,8 +23,8 @@ namespace XcpOnFlexRay.Tests
         {
             XcpOnFlexRayPlatform platform = new XcpOnFlexRayPlatform();
             FlexRayInterfaceSelectionTypeEditor editor = new FlexRayInterfaceSelectionTypeEditor();
-            // The grid hands the edited objects as an array.
-            GridContext context = new GridContext(new object[] { platform });
+            // The host program's grid hands the edited platform itself.
+            GridContext context = new GridContext(platform);
             List<int> helpIds = new List<int>();
             Action<DeviceExtensionBase, int> onHelp = (sender, helpId) => helpIds.Add(helpId);
             DeviceExtensionBase.HelpRequested += onHelp;

@@ -16,8 +16,9 @@ namespace torneTec.PlatformObjects.InterfaceSelection
     public override object EditValue(System.ComponentModel.ITypeDescriptorContext context, System.IServiceProvider provider, object value)
     {
 
-      // The device is found only when the grid edits several objects at once and hands an object
-      // array; for a single object m_Device keeps its previous value.
+      // The device is the edited object itself, or the first platform of the object array the grid
+      // hands when it edits several objects at once; an earlier edit's device never answers.
+      m_Device = context.Instance as DeviceExtensionBase;
       object[] p = context.Instance as object[];
 
       if (p != null)

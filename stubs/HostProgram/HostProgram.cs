@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using torneTec.Common.Wizard;
 using torneTec.InterfaceDefinitions.PlatformManagement;
@@ -25,6 +26,10 @@ namespace torneTec.HostProgram
             Application.EnableVisualStyles();
             TypeDescriptor.AddProvider(new GridListProvider(TypeDescriptor.GetProvider(typeof(object))), typeof(object));
             DeviceExtensionBase.HelpRequested += (platform, helpId) => MessageBox.Show("Help topic " + helpId, "Help");
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                Application.AddMessageFilter(new HelpToParentFilter());
+            }
             Application.Run(new HostForm());
         }
 
@@ -32,6 +37,32 @@ namespace torneTec.HostProgram
         public static XcpBasePlatform CreatePlatform()
         {
             return (XcpBasePlatform)Activator.CreateInstance(Type.GetType(PlatformTypeName, true));
+        }
+    }
+
+    /// <summary>
+    /// Windows hands a help request (F1) that the focused control leaves unhandled on to its
+    /// parents; Mono's WinForms gives it to the focused control only. This hands it on the same way.
+    /// </summary>
+    public class HelpToParentFilter : IMessageFilter
+    {
+        private const int WM_KEYDOWN = 0x100;
+        private static readonly MethodInfo s_OnHelpRequested = typeof(Control).GetMethod("OnHelpRequested", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        public bool PreFilterMessage(ref Message m)
+        {
+            Control focused = Control.FromHandle(m.HWnd);
+            if (m.Msg != WM_KEYDOWN || (Keys)m.WParam.ToInt32() != Keys.F1 || focused == null)
+            {
+                return false;
+            }
+            // Mono has already given the request to the focused control itself.
+            HelpEventArgs e = new HelpEventArgs(Control.MousePosition);
+            for (Control parent = focused.Parent; parent != null && !e.Handled; parent = parent.Parent)
+            {
+                s_OnHelpRequested.Invoke(parent, new object[] { e });
+            }
+            return true;
         }
     }
 
