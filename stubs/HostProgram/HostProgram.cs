@@ -51,8 +51,12 @@ namespace torneTec.HostProgram
 
         public bool PreFilterMessage(ref Message m)
         {
+            if (m.Msg != WM_KEYDOWN || (Keys)m.WParam.ToInt32() != Keys.F1)
+            {
+                return false;
+            }
             Control focused = Control.FromHandle(m.HWnd);
-            if (m.Msg != WM_KEYDOWN || (Keys)m.WParam.ToInt32() != Keys.F1 || focused == null)
+            if (focused == null)
             {
                 return false;
             }
