@@ -42,10 +42,8 @@ namespace torneTec.PlatformObjects
                 //------------------------------
                 object[] result;
                 int error = 0;
-                // A nonzero error is not passed to HandleStack here; the method then simply
-                // returns an empty list, so callers cannot tell a failure from a device with no
-                // pool buffers.
                 error = devFR.GetPoolBufferInfoList(out result);
+                ((COMUsingPlatform)m_BasePlatform).HandleStack(error);
 
                 if (error == 0 && result != null)
                 {

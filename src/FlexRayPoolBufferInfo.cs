@@ -36,12 +36,12 @@ namespace torneTec.PlatformObjects
         {
             TypeCode typeCode = Convert.GetTypeCode(obj);
 
-            // Only a FlexRayCtrInfo takes this branch, and Equals returns false in every case,
-            // even when the struct is compared to itself.
+            // Only another FlexRayPoolBufferInfo takes this branch; it is equal when every field
+            // is, as the default value-type hash expects.
             if (typeCode == TypeCode.Object &&
-                typeof(FlexRayCtrInfo) == obj.GetType())
+                typeof(FlexRayPoolBufferInfo) == obj.GetType())
             {
-                FlexRayCtrInfo pInfo = (FlexRayCtrInfo)obj;
+                return base.Equals(obj);
             }
 
             return false;

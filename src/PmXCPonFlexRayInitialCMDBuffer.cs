@@ -21,7 +21,7 @@ namespace torneTec.PlatformObjects
         public override object EditValue(System.ComponentModel.ITypeDescriptorContext context,
                     IServiceProvider provider, object value)
         {
-            string returnVal = null;
+            object returnVal = value;
             System.Windows.Forms.OpenFileDialog fileSelectorDialog = new System.Windows.Forms.OpenFileDialog();
 
             // The current value is used as the starting directory. A null value leaves the
@@ -32,11 +32,13 @@ namespace torneTec.PlatformObjects
             }
             // The filter string is in "label|pattern" pairs. This single pair shows every file.
             fileSelectorDialog.Filter = "All(*.*)|*.*";
-            // Returns null when the user closes the dialog with anything other than OK.
+            // Returns the current value unchanged when the user closes the dialog with anything
+            // other than OK.
             if (fileSelectorDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 returnVal = fileSelectorDialog.FileName;
             }
+            fileSelectorDialog.Dispose();
             return returnVal;
         }
 

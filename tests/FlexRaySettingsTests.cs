@@ -1,7 +1,10 @@
 using System;
 using System.Collections;
+using System.ComponentModel;
+using System.Drawing.Design;
 using System.Linq;
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
 using torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib.XCP;
 using torneTec.PlatformManagement.Automation;
 using torneTec.PlatformObjects;
@@ -61,6 +64,21 @@ namespace XcpOnFlexRay.Tests
             m_Automation.ExternalConfigurationFileFullPath = "cluster.chi";
             Assert.Equal("cluster.chi", m_Platform.DeviceValue("ChiFilename"));
             Assert.Equal("cluster.chi", m_Automation.ExternalConfigurationFileFullPath);
+
+            // The grid's file dialog closed with Cancel leaves the path as it was.
+            UITypeEditor editor = (UITypeEditor)TypeDescriptor.GetProperties(m_Platform.FlexRaySettings)["ExternalConfigurationFileFullPath"].GetEditor(typeof(UITypeEditor));
+            EventHandler cancel = null;
+            cancel = delegate
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Visible);
+                if (dialog != null)
+                {
+                    Application.Idle -= cancel;
+                    dialog.DialogResult = DialogResult.Cancel;
+                }
+            };
+            Application.Idle += cancel;
+            Assert.Equal("cluster.chi", editor.EditValue(null, null, "cluster.chi"));
 
             ((IPmXCPonFlexRayPlatform)m_Platform).Connect();
             Assert.Throws<InvalidOperationException>(() => m_Automation.ExternalConfigurationFileFullPath = "other.chi");

@@ -142,6 +142,8 @@ namespace XcpOnFlexRay.Tests
             object[] rows;
             ((IFlexRayPlatformBase)m_Platform.Device).GetPoolBufferInfoList(out rows);
             Assert.Equal(new object[] { 7, 7, 30, 3, 4, 1, 16, 1 }, (object[])rows[2]);
+            PmXCPonFlexRayPoolBuffer changed = (PmXCPonFlexRayPoolBuffer)added;
+            Assert.Equal(changed.GetFlexRayPoolBufferInfo(), changed.GetFlexRayPoolBufferInfo());
 
             COMException taken = Assert.Throws<COMException>(() => added.BufferIdentifier = 0);
             Assert.Equal("Buffer ID exists already.", taken.Message);

@@ -41,6 +41,7 @@ namespace torneTec.PlatformObjects.InterfaceSelection
       // A new delegate for the same method removes the earlier subscription, so the dialog does
       // not keep this editor alive.
       interfaceSelUI.HelpRequested -= new HelpEventHandler(OnHelpRequested);
+      interfaceSelUI.Dispose();
       return value;
     }
 

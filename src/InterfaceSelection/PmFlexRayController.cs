@@ -67,7 +67,8 @@ namespace torneTec.PlatformObjects.InterfaceSelection
         /// <returns>A hash code for the current <see cref="PmFlexRayController" />.</returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Controllers that Equals reports equal always share their index.
+            return m_ControllerIndex.GetHashCode();
         }
 
         /// <summary>
@@ -110,16 +111,16 @@ namespace torneTec.PlatformObjects.InterfaceSelection
                 try
                 {
                     // Numeric values are converted before comparing. For example, 2L matches index
-                    // 2, and the double 2.6 converts to 3 and matches index 3. Null cannot be
-                    // converted to int and ends in the InvalidCastException catch, returning
-                    // false.
+                    // 2, and the double 2.6 converts to 3 and matches index 3. Null, a
+                    // non-numeric string and a number outside the int range cannot be converted
+                    // and return false.
                     int otherConvert = ((int)Convert.ChangeType(obj, typeof(int)));
                     if (this.ControllerIndex == otherConvert)
                     {
                         return true;
                     }
                 }
-                catch (InvalidCastException)
+                catch (Exception e) when (e is InvalidCastException || e is FormatException || e is OverflowException)
                 {
                     return false;
                 }

@@ -169,9 +169,8 @@ namespace torneTec.PlatformObjects.InterfaceSelection
     /// </summary>
     public override int GetHashCode()
     {
-      // Reference-based hash while Equals compares by value, so two equal instances can fall into
-      // different hash buckets.
-      return base.GetHashCode ();
+      // Equal instances, and a string equal to the serial number, share the serial number's hash.
+      return m_SerialNumber == null ? 0 : m_SerialNumber.GetHashCode ();
     }
 
     /// <summary>
