@@ -67,17 +67,7 @@ namespace XcpOnFlexRay.Tests
 
             // The grid's file dialog closed with Cancel leaves the path as it was.
             UITypeEditor editor = (UITypeEditor)TypeDescriptor.GetProperties(m_Platform.FlexRaySettings)["ExternalConfigurationFileFullPath"].GetEditor(typeof(UITypeEditor));
-            EventHandler cancel = null;
-            cancel = delegate
-            {
-                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Visible);
-                if (dialog != null)
-                {
-                    Application.Idle -= cancel;
-                    dialog.DialogResult = DialogResult.Cancel;
-                }
-            };
-            Application.Idle += cancel;
+            InterfaceSelectionUiTests.WhenDialogShows<Form>(dialog => dialog.DialogResult = DialogResult.Cancel);
             Assert.Equal("cluster.chi", editor.EditValue(null, null, "cluster.chi"));
 
             ((IPmXCPonFlexRayPlatform)m_Platform).Connect();

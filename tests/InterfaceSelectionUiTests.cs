@@ -83,11 +83,16 @@ namespace XcpOnFlexRay.Tests
 
         private static void WhenDialogShows(Action<Form> act)
         {
+            WhenDialogShows<FlexRayInterfaceSelectionDialog>(act);
+        }
+
+        internal static void WhenDialogShows<TDialog>(Action<Form> act) where TDialog : Form
+        {
             EventHandler handler = null;
             handler = delegate
             {
-                Form dialog = Application.OpenForms.OfType<FlexRayInterfaceSelectionDialog>().FirstOrDefault();
-                if (dialog != null && dialog.Visible)
+                Form dialog = Application.OpenForms.OfType<TDialog>().FirstOrDefault(form => form.Visible);
+                if (dialog != null)
                 {
                     Application.Idle -= handler;
                     act(dialog);
