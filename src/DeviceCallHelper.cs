@@ -254,12 +254,12 @@ namespace torneTec.PlatformObjects
             return (string)ReadDeviceProperty(DEV_PROP_VENDOR_NAME);
         }
 
-        public bool IsAutomaticAssinmentActive()
+        public bool IsAutomaticAssignmentActive()
         {
             return (int)ReadDeviceProperty(DEV_PROP_AUTOMATIC_ASSIGNMENT) == 1;
         }
 
-        public void SetAutomaticAssigmentProperty(bool value)
+        public void SetAutomaticAssignmentProperty(bool value)
         {
             WriteDeviceProperty(DEV_PROP_AUTOMATIC_ASSIGNMENT, value ? 1 : 0);
         }

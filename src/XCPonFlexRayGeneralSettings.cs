@@ -148,17 +148,17 @@ namespace torneTec.PlatformObjects
 			// two-element array whose first item is false and whose second is a string; that
 			// string becomes the exception message. A missing slot, another shape, a non-bool
 			// flag, true, or a null message lets the write through.
-			object[] chin = AppDomain.CurrentDomain.GetData(ConfigurationAllowedKey) as object[];
-			if (chin != null && chin.Length == 2
-				&& chin[0] is bool
-				&& !(bool) chin[0])
+			object[] configurationAllowed = AppDomain.CurrentDomain.GetData(ConfigurationAllowedKey) as object[];
+			if (configurationAllowed != null && configurationAllowed.Length == 2
+				&& configurationAllowed[0] is bool
+				&& !(bool) configurationAllowed[0])
 			{
-				string stin = chin[1] as string;
-				if (stin != null)
+				string message = configurationAllowed[1] as string;
+				if (message != null)
 				{
 					// Thrown before the AutomationFlag scope is opened, so a refused write never
 					// reaches the property and leaves its value unchanged.
-					throw new System.InvalidOperationException(stin);
+					throw new System.InvalidOperationException(message);
 				}
 			}
 			
@@ -195,15 +195,15 @@ namespace torneTec.PlatformObjects
 		{
 			// Same configuration guard as the other automation setters; keep them in step when
 			// changing the rule.
-			object[] chin = AppDomain.CurrentDomain.GetData(ConfigurationAllowedKey) as object[];
-			if (chin != null && chin.Length == 2
-				&& chin[0] is bool
-				&& !(bool) chin[0])
+			object[] configurationAllowed = AppDomain.CurrentDomain.GetData(ConfigurationAllowedKey) as object[];
+			if (configurationAllowed != null && configurationAllowed.Length == 2
+				&& configurationAllowed[0] is bool
+				&& !(bool) configurationAllowed[0])
 			{
-				string stin = chin[1] as string;
-				if (stin != null)
+				string message = configurationAllowed[1] as string;
+				if (message != null)
 				{
-					throw new System.InvalidOperationException(stin);
+					throw new System.InvalidOperationException(message);
 				}
 			}
 			
@@ -238,15 +238,15 @@ namespace torneTec.PlatformObjects
 
 	    void PmXCPonFlexRayGeneralSettingsSetInitialPage(InitialPageType value)
 		{
-			object[] chin = AppDomain.CurrentDomain.GetData(ConfigurationAllowedKey) as object[];
-			if (chin != null && chin.Length == 2
-				&& chin[0] is bool
-				&& !(bool) chin[0])
+			object[] configurationAllowed = AppDomain.CurrentDomain.GetData(ConfigurationAllowedKey) as object[];
+			if (configurationAllowed != null && configurationAllowed.Length == 2
+				&& configurationAllowed[0] is bool
+				&& !(bool) configurationAllowed[0])
 			{
-				string stin = chin[1] as string;
-				if (stin != null)
+				string message = configurationAllowed[1] as string;
+				if (message != null)
 				{
-					throw new System.InvalidOperationException(stin);
+					throw new System.InvalidOperationException(message);
 				}
 			}
 			
@@ -281,15 +281,15 @@ namespace torneTec.PlatformObjects
 
 	    void PmXCPonFlexRayGeneralSettingsSetCrossRead(bool value)
 		{
-			object[] chin = AppDomain.CurrentDomain.GetData(ConfigurationAllowedKey) as object[];
-			if (chin != null && chin.Length == 2
-				&& chin[0] is bool
-				&& !(bool) chin[0])
+			object[] configurationAllowed = AppDomain.CurrentDomain.GetData(ConfigurationAllowedKey) as object[];
+			if (configurationAllowed != null && configurationAllowed.Length == 2
+				&& configurationAllowed[0] is bool
+				&& !(bool) configurationAllowed[0])
 			{
-				string stin = chin[1] as string;
-				if (stin != null)
+				string message = configurationAllowed[1] as string;
+				if (message != null)
 				{
-					throw new System.InvalidOperationException(stin);
+					throw new System.InvalidOperationException(message);
 				}
 			}
 			
@@ -328,15 +328,15 @@ namespace torneTec.PlatformObjects
 	    /// </summary>
 	    void PmXCPonFlexRayGeneralSettingsSetStartOnlineCalibrationBehavior(OnlineCalibrationBehavior value)
 		{
-			object[] chin = AppDomain.CurrentDomain.GetData(ConfigurationAllowedKey) as object[];
-			if (chin != null && chin.Length == 2
-				&& chin[0] is bool
-				&& !(bool) chin[0])
+			object[] configurationAllowed = AppDomain.CurrentDomain.GetData(ConfigurationAllowedKey) as object[];
+			if (configurationAllowed != null && configurationAllowed.Length == 2
+				&& configurationAllowed[0] is bool
+				&& !(bool) configurationAllowed[0])
 			{
-				string stin = chin[1] as string;
-				if (stin != null)
+				string message = configurationAllowed[1] as string;
+				if (message != null)
 				{
-					throw new System.InvalidOperationException(stin);
+					throw new System.InvalidOperationException(message);
 				}
 			}
 			
@@ -388,15 +388,15 @@ namespace torneTec.PlatformObjects
 
 	    void PmXCPonFlexRayGeneralSettingsSetResumeOnlineCalibrationBehavior(OnlineCalibrationBehavior value)
 		{
-			object[] chin = AppDomain.CurrentDomain.GetData(ConfigurationAllowedKey) as object[];
-			if (chin != null && chin.Length == 2
-				&& chin[0] is bool
-				&& !(bool) chin[0])
+			object[] configurationAllowed = AppDomain.CurrentDomain.GetData(ConfigurationAllowedKey) as object[];
+			if (configurationAllowed != null && configurationAllowed.Length == 2
+				&& configurationAllowed[0] is bool
+				&& !(bool) configurationAllowed[0])
 			{
-				string stin = chin[1] as string;
-				if (stin != null)
+				string message = configurationAllowed[1] as string;
+				if (message != null)
 				{
-					throw new System.InvalidOperationException(stin);
+					throw new System.InvalidOperationException(message);
 				}
 			}
 			
@@ -444,15 +444,15 @@ namespace torneTec.PlatformObjects
 
 	    void PmXCPonFlexRayGeneralSettingsSetAutomaticReconnectBehavior(AutomaticReconnectBehavior value)
 		{
-			object[] chin = AppDomain.CurrentDomain.GetData(ConfigurationAllowedKey) as object[];
-			if (chin != null && chin.Length == 2
-				&& chin[0] is bool
-				&& !(bool) chin[0])
+			object[] configurationAllowed = AppDomain.CurrentDomain.GetData(ConfigurationAllowedKey) as object[];
+			if (configurationAllowed != null && configurationAllowed.Length == 2
+				&& configurationAllowed[0] is bool
+				&& !(bool) configurationAllowed[0])
 			{
-				string stin = chin[1] as string;
-				if (stin != null)
+				string message = configurationAllowed[1] as string;
+				if (message != null)
 				{
-					throw new System.InvalidOperationException(stin);
+					throw new System.InvalidOperationException(message);
 				}
 			}
 			
@@ -487,15 +487,15 @@ namespace torneTec.PlatformObjects
 
 	    void PmXCPonFlexRayGeneralSettingsSetDisplayStatusInformation(bool value)
 		{
-			object[] chin = AppDomain.CurrentDomain.GetData(ConfigurationAllowedKey) as object[];
-			if (chin != null && chin.Length == 2
-				&& chin[0] is bool
-				&& !(bool) chin[0])
+			object[] configurationAllowed = AppDomain.CurrentDomain.GetData(ConfigurationAllowedKey) as object[];
+			if (configurationAllowed != null && configurationAllowed.Length == 2
+				&& configurationAllowed[0] is bool
+				&& !(bool) configurationAllowed[0])
 			{
-				string stin = chin[1] as string;
-				if (stin != null)
+				string message = configurationAllowed[1] as string;
+				if (message != null)
 				{
-					throw new System.InvalidOperationException(stin);
+					throw new System.InvalidOperationException(message);
 				}
 			}
 			

@@ -45,7 +45,7 @@ namespace torneTec.PlatformObjects.FlexRaySettings
         /// </summary>
         private STAInvoker m_STAInvoker = new STAInvoker();
 
-        #region Construtor
+        #region Constructor
 
         public PmFlexRaySettings(DeviceExtensionBase basePlatform)
             : base(basePlatform)
@@ -55,7 +55,7 @@ namespace torneTec.PlatformObjects.FlexRaySettings
             m_KeySlot = new PmXCPonFlexRayKeySlotUsage(basePlatform);
         }
 
-        #endregion Construtor
+        #endregion Constructor
 
         #region Member functions
 

@@ -265,8 +265,8 @@ namespace torneTec.PlatformObjects.FlexRaySettings
                     // lowest bit, so 2 yields 0 and 3 yields 1. A null value falls into this
                     // branch, because its type code is Empty, and ChangeType throws
                     // InvalidCastException.
-                    int temp = (int)Convert.ChangeType(acc, typeof(int));
-                    packetAssignment = (FlexRayPacketAssignmentType)(temp & 0x1);
+                    int daqUsage = (int)Convert.ChangeType(acc, typeof(int));
+                    packetAssignment = (FlexRayPacketAssignmentType)(daqUsage & 0x1);
                 }
                 return packetAssignment;
             }

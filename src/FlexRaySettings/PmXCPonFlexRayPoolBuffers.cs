@@ -246,10 +246,10 @@ namespace torneTec.PlatformObjects.FlexRaySettings
         {
             // Identifiers are range-checked to 0..255 before the search. An in-range identifier
             // with no matching buffer returns null rather than throwing.
-            int num = FlexRayRangeCheckHelper.DoIntRangeCheck(Index, 0, 0xff, this.m_BasePlatform);
+            int bufferIdentifier = FlexRayRangeCheckHelper.DoIntRangeCheck(Index, 0, 0xff, this.m_BasePlatform);
             foreach (PmXCPonFlexRayPoolBuffer buffer in this)
             {
-                if (buffer.BufferIdentifier == num)
+                if (buffer.BufferIdentifier == bufferIdentifier)
                 {
                     return buffer;
                 }
@@ -276,8 +276,8 @@ namespace torneTec.PlatformObjects.FlexRaySettings
             {
                 try
                 {
-                    int num = (int)Convert.ChangeType(index, typeof(int));
-                    buffer = this[num];
+                    int position = (int)Convert.ChangeType(index, typeof(int));
+                    buffer = this[position];
                 }
                 catch (InvalidCastException)
                 {

@@ -173,7 +173,7 @@ namespace torneTec.PlatformObjects.InterfaceSelection
             // Offline configuration and automatic assignment are cleared so that
             // SelectedController resolves the controller stored on the next line.
             SetOfflineConfigurationProperty(false);
-            SetAutomaticAssigmentProperty(false);
+            SetAutomaticAssignmentProperty(false);
             SetSelectedDeviceControllerProperties(BuildCtrInfo());
         }
 

@@ -85,17 +85,17 @@ namespace torneTec.PlatformObjects.InterfaceSelection
                         // This flag is set when an equal controller is already in m_Controllers.
                         // Only controllers with no match are added, so repeated refreshes do not
                         // create duplicates.
-                        bool controllerNew = false;
+                        bool controllerKnown = false;
                         // Equality is PmFlexRayController.Equals, which compares the controller
                         // info built from index, interface and vendor, not object references.
                         foreach (PmFlexRayController col_controller in m_Controllers)
                         {
                             if (col_controller.Equals(controller))
                             {
-                                controllerNew = true;
+                                controllerKnown = true;
                             }
                         }
-                        if (!controllerNew)
+                        if (!controllerKnown)
                         {
                             m_Controllers.Add(controller);
                         }
@@ -243,7 +243,7 @@ namespace torneTec.PlatformObjects.InterfaceSelection
         {
             get
             {
-                return IsAutomaticAssinmentActive();
+                return IsAutomaticAssignmentActive();
             }
             set
             {
@@ -259,7 +259,7 @@ namespace torneTec.PlatformObjects.InterfaceSelection
                 }
                 else
                 {
-                    SetAutomaticAssigmentProperty(value);
+                    SetAutomaticAssignmentProperty(value);
                 }
             }
         }
@@ -309,7 +309,7 @@ namespace torneTec.PlatformObjects.InterfaceSelection
                         }
                     }
                 }
-                else if (IsAutomaticAssinmentActive() && ConnectionState.Connected == m_BasePlatform.ConnectionState)
+                else if (IsAutomaticAssignmentActive() && ConnectionState.Connected == m_BasePlatform.ConnectionState)
                 {
                     m_SelectedController.Controller = null;
                 }

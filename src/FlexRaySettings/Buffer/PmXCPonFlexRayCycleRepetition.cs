@@ -94,15 +94,15 @@ namespace torneTec.PlatformObjects.FlexRaySettings.Buffer
                 m_platform.CheckDeviceStateDisconnected();
 
                 // Check cycle repetition boundaries
-                int slotRW = FlexRay.FlexRayRangeCheckHelper.DoIntRangeCheck((object)value, 1,
+                int cycleRepetition = FlexRay.FlexRayRangeCheckHelper.DoIntRangeCheck((object)value, 1,
                     64, m_platform);
 
                 // check for power of 2
-                slotRW = FlexRay.FlexRayRangeCheckHelper.DoPow2RangeCheck((object)slotRW, m_platform);
+                cycleRepetition = FlexRay.FlexRayRangeCheckHelper.DoPow2RangeCheck((object)cycleRepetition, m_platform);
 
                 // The checked integer is cast back to the enum, so each enum value must equal the
                 // repetition count it names, for example 8 for every eighth cycle.
-                this.m_SetCycleRepetition((FlexRayCycleRepetitionCount)slotRW);
+                this.m_SetCycleRepetition((FlexRayCycleRepetitionCount)cycleRepetition);
             }
         }
 

@@ -87,12 +87,12 @@ namespace torneTec.PlatformObjects.FlexRaySettings.Buffer
                 // re-entered call then takes the branch below on the right thread.
                 if (m_STAInvoker.InvokeRequired)
                 {
-                    torneTec.Common.Automation.STAInvoker.STACallWrapper<int> prejudge;
+                    torneTec.Common.Automation.STAInvoker.STACallWrapper<int> deleg;
                     // The delegate is bound by the explicit interface member's name, so renaming
                     // the interface or its namespace breaks this lookup at run time rather than at
                     // compile time.
-                    prejudge = (torneTec.Common.Automation.STAInvoker.STACallWrapper<int>)System.Delegate.CreateDelegate(typeof(torneTec.Common.Automation.STAInvoker.STACallWrapper<int>), this, "torneTec.PlatformManagement.Automation.IPmXCPonFlexRayOffset.get_Value");
-                    return this.m_STAInvoker.Call<System.Int32>(prejudge);
+                    deleg = (torneTec.Common.Automation.STAInvoker.STACallWrapper<int>)System.Delegate.CreateDelegate(typeof(torneTec.Common.Automation.STAInvoker.STACallWrapper<int>), this, "torneTec.PlatformManagement.Automation.IPmXCPonFlexRayOffset.get_Value");
+                    return this.m_STAInvoker.Call<System.Int32>(deleg);
                 }
 
                 int ret;
@@ -108,9 +108,9 @@ namespace torneTec.PlatformObjects.FlexRaySettings.Buffer
             {
                 if (m_STAInvoker.InvokeRequired)
                 {
-                    torneTec.Common.Automation.STAInvoker.STACallWrapperVoid<int> prejudge;
-                    prejudge = (torneTec.Common.Automation.STAInvoker.STACallWrapperVoid<int>)System.Delegate.CreateDelegate(typeof(torneTec.Common.Automation.STAInvoker.STACallWrapperVoid<int>), this, "torneTec.PlatformManagement.Automation.IPmXCPonFlexRayOffset.set_Value");
-                    this.m_STAInvoker.Call<System.Int32>(prejudge, value);
+                    torneTec.Common.Automation.STAInvoker.STACallWrapperVoid<int> deleg;
+                    deleg = (torneTec.Common.Automation.STAInvoker.STACallWrapperVoid<int>)System.Delegate.CreateDelegate(typeof(torneTec.Common.Automation.STAInvoker.STACallWrapperVoid<int>), this, "torneTec.PlatformManagement.Automation.IPmXCPonFlexRayOffset.set_Value");
+                    this.m_STAInvoker.Call<System.Int32>(deleg, value);
                     return;
                 }
 
@@ -145,9 +145,9 @@ namespace torneTec.PlatformObjects.FlexRaySettings.Buffer
             {
                 if (m_STAInvoker.InvokeRequired)
                 {
-                    torneTec.Common.Automation.STAInvoker.STACallWrapper<torneTec.PlatformManagement.Automation.FlexRayLPDUItemType> prejudge;
-                    prejudge = (torneTec.Common.Automation.STAInvoker.STACallWrapper<torneTec.PlatformManagement.Automation.FlexRayLPDUItemType>)System.Delegate.CreateDelegate(typeof(torneTec.Common.Automation.STAInvoker.STACallWrapper<torneTec.PlatformManagement.Automation.FlexRayLPDUItemType>), this, "torneTec.PlatformManagement.Automation.IPmXCPonFlexRayOffset.get_Type");
-                    return this.m_STAInvoker.Call<torneTec.PlatformManagement.Automation.FlexRayLPDUItemType>(prejudge);
+                    torneTec.Common.Automation.STAInvoker.STACallWrapper<torneTec.PlatformManagement.Automation.FlexRayLPDUItemType> deleg;
+                    deleg = (torneTec.Common.Automation.STAInvoker.STACallWrapper<torneTec.PlatformManagement.Automation.FlexRayLPDUItemType>)System.Delegate.CreateDelegate(typeof(torneTec.Common.Automation.STAInvoker.STACallWrapper<torneTec.PlatformManagement.Automation.FlexRayLPDUItemType>), this, "torneTec.PlatformManagement.Automation.IPmXCPonFlexRayOffset.get_Type");
+                    return this.m_STAInvoker.Call<torneTec.PlatformManagement.Automation.FlexRayLPDUItemType>(deleg);
                 }
 
                 torneTec.PlatformManagement.Automation.FlexRayLPDUItemType ret;
@@ -161,9 +161,9 @@ namespace torneTec.PlatformObjects.FlexRaySettings.Buffer
             {
                 if (m_STAInvoker.InvokeRequired)
                 {
-                    torneTec.Common.Automation.STAInvoker.STACallWrapperVoid<torneTec.PlatformManagement.Automation.FlexRayLPDUItemType> prejudge;
-                    prejudge = (torneTec.Common.Automation.STAInvoker.STACallWrapperVoid<torneTec.PlatformManagement.Automation.FlexRayLPDUItemType>)System.Delegate.CreateDelegate(typeof(torneTec.Common.Automation.STAInvoker.STACallWrapperVoid<torneTec.PlatformManagement.Automation.FlexRayLPDUItemType>), this, "torneTec.PlatformManagement.Automation.IPmXCPonFlexRayOffset.set_Type");
-                    this.m_STAInvoker.Call<torneTec.PlatformManagement.Automation.FlexRayLPDUItemType>(prejudge, value);
+                    torneTec.Common.Automation.STAInvoker.STACallWrapperVoid<torneTec.PlatformManagement.Automation.FlexRayLPDUItemType> deleg;
+                    deleg = (torneTec.Common.Automation.STAInvoker.STACallWrapperVoid<torneTec.PlatformManagement.Automation.FlexRayLPDUItemType>)System.Delegate.CreateDelegate(typeof(torneTec.Common.Automation.STAInvoker.STACallWrapperVoid<torneTec.PlatformManagement.Automation.FlexRayLPDUItemType>), this, "torneTec.PlatformManagement.Automation.IPmXCPonFlexRayOffset.set_Type");
+                    this.m_STAInvoker.Call<torneTec.PlatformManagement.Automation.FlexRayLPDUItemType>(deleg, value);
                     return;
                 }
 
