@@ -41,8 +41,7 @@ namespace torneTec.PlatformObjects
                 // get pool buffer list
                 //------------------------------
                 object[] result;
-                int error = 0;
-                error = devFR.GetPoolBufferInfoList(out result);
+                int error = devFR.GetPoolBufferInfoList(out result);
                 ((COMUsingPlatform)m_BasePlatform).HandleStack(error);
 
                 if (error == 0 && result != null)
@@ -82,15 +81,13 @@ namespace torneTec.PlatformObjects
                 //-----------------------------------
                 // set pool buffer info
                 //-----------------------------------
-                int error = 0;
-                int channel = (int)poolBufferInfo.FLX_CHANNEL;
                 // change old to new pool buffer id
-                error = devFR.SetPoolBufferParameter((int)poolBufferInfo.FLX_SLOT_ID,
-                    (int)poolBufferInfo.OFFSET, (int)poolBufferInfo.CYCLE_REPETITION, channel,
-                    (int)poolBufferInfo.MAX_FLX_LEN_BUF_x, (int)poolBufferInfo.FLX_BUF_ID,
-                    (int)poolBufferInfo.XCP_PACKET_TYPE,
+                int error = devFR.SetPoolBufferParameter(poolBufferInfo.FLX_SLOT_ID,
+                    poolBufferInfo.OFFSET, (int)poolBufferInfo.CYCLE_REPETITION, (int)poolBufferInfo.FLX_CHANNEL,
+                    poolBufferInfo.MAX_FLX_LEN_BUF_x, poolBufferInfo.FLX_BUF_ID,
+                    poolBufferInfo.XCP_PACKET_TYPE,
                     (int)poolBufferInfo.PACKET_ASSIGNMENT_TYPE,
-                    (int)poolBufferInfo.NewFLX_BUF_ID);
+                    poolBufferInfo.NewFLX_BUF_ID);
 
                 ((COMUsingPlatform)m_BasePlatform).HandleStack(error);
             }
@@ -107,14 +104,12 @@ namespace torneTec.PlatformObjects
                 //-----------------------------------
                 // add pool buffer to stack
                 //-----------------------------------
-                int error = 0;
-                int channel = (int)poolBufferInfo.FLX_CHANNEL;
                 // Same argument order as SetPoolBufferParameter without the new ID; the buffer is
                 // created under FLX_BUF_ID.
-                error = devFR.AddPoolBuffer((int)poolBufferInfo.FLX_SLOT_ID,
-                    (int)poolBufferInfo.OFFSET, (int)poolBufferInfo.CYCLE_REPETITION, channel,
-                    (int)poolBufferInfo.MAX_FLX_LEN_BUF_x, (int)poolBufferInfo.FLX_BUF_ID,
-                    (int)poolBufferInfo.XCP_PACKET_TYPE,
+                int error = devFR.AddPoolBuffer(poolBufferInfo.FLX_SLOT_ID,
+                    poolBufferInfo.OFFSET, (int)poolBufferInfo.CYCLE_REPETITION, (int)poolBufferInfo.FLX_CHANNEL,
+                    poolBufferInfo.MAX_FLX_LEN_BUF_x, poolBufferInfo.FLX_BUF_ID,
+                    poolBufferInfo.XCP_PACKET_TYPE,
                     (int)poolBufferInfo.PACKET_ASSIGNMENT_TYPE);
                 
                 ((COMUsingPlatform)m_BasePlatform).HandleStack(error);
@@ -133,9 +128,8 @@ namespace torneTec.PlatformObjects
                 //-----------------------------------
                 // remove pool buffer
                 //-----------------------------------
-                int error = 0;
                 // remove pool buffer from stack
-                error = devFR.RemovePoolBuffer(poolBufferInfo.FLX_BUF_ID);
+                int error = devFR.RemovePoolBuffer(poolBufferInfo.FLX_BUF_ID);
 
                 ((COMUsingPlatform)m_BasePlatform).HandleStack(error);
             }

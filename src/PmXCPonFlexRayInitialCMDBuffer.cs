@@ -322,9 +322,7 @@ namespace torneTec.PlatformObjects.FlexRaySettings
             }
             // This unboxes directly to int. If the platform stores the value as any other boxed
             // type, such as long or short, this throws InvalidCastException instead of converting.
-            int slot = (int)value;
-
-            return slot;
+            return (int)value;
         }
 
         private void SetSlotIdInternal(int value)
@@ -399,9 +397,7 @@ namespace torneTec.PlatformObjects.FlexRaySettings
             {
                 throw new COMException(torneTec.PlatformObjects.Common.Resources.CommonResources.IDS_EXCEPT_PROP_READ_ERROR);
             }
-            int offset = (int)value;
-
-            return offset;
+            return (int)value;
         }
 
         private void SetOffsetInternal(int value)
@@ -468,9 +464,7 @@ namespace torneTec.PlatformObjects.FlexRaySettings
             }
             // A direct enum cast from object succeeds only if the boxed value is this enum or its
             // exact underlying type. Otherwise it throws InvalidCastException.
-            FlexRayCycleRepetitionCount repetition = (FlexRayCycleRepetitionCount)value;
-
-            return repetition; 
+            return (FlexRayCycleRepetitionCount)value;
         }
 
         private void SetCycleRepetitionInternal(FlexRayCycleRepetitionCount value)
@@ -540,9 +534,7 @@ namespace torneTec.PlatformObjects.FlexRaySettings
             {
                 throw new COMException(torneTec.PlatformObjects.Common.Resources.CommonResources.IDS_EXCEPT_PROP_READ_ERROR);
             }
-            FlexRayChannel channel = (FlexRayChannel)value;
-
-            return channel; 
+            return (FlexRayChannel)value;
         }
 
         private void SetChannelInternal(FlexRayChannel value)
@@ -608,9 +600,7 @@ namespace torneTec.PlatformObjects.FlexRaySettings
             {
                 throw new COMException(torneTec.PlatformObjects.Common.Resources.CommonResources.IDS_EXCEPT_PROP_READ_ERROR);
             }
-            int len = (int)value;
-
-            return len;
+            return (int)value;
         }
 
         private void SetLengthInternal(int value)

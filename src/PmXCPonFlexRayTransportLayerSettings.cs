@@ -355,7 +355,7 @@ namespace torneTec.PlatformObjects
         /// </summary>
         [LocalizableDisplayName("IDS_DISPLAY_NAME_MESSAGE_BUFFER_SIZE", "torneTec.PlatformObjects.Properties.Resources", "torneTec.Platform.XcpOnFlexRayDeviceExtension")]
         [SortOrder(40)]
-        [DependencyInvokeBinding("ConnectionState", (object)ConnectionState.Disconnected)]
+        [DependencyInvokeBinding("ConnectionState", ConnectionState.Disconnected)]
         [LocalizableDescription("IDS_DESCRIPTION_MESSAGE_BUFFER_SIZE", "torneTec.PlatformObjects.Properties.Resources", "torneTec.Platform.XcpOnFlexRayDeviceExtension")]
         [HelpID(50331673)]
         public int MessageBufferSize
@@ -401,7 +401,7 @@ namespace torneTec.PlatformObjects
         }
 
         [HelpID(50331674)]
-        [DependencyInvokeBinding("ConnectionState", (object)ConnectionState.Disconnected)]
+        [DependencyInvokeBinding("ConnectionState", ConnectionState.Disconnected)]
         [LocalizableDescription("IDS_DESCRIPTION_INTERPOLATE_TIMESTAMP_VALUES", "torneTec.PlatformObjects.Properties.Resources", "torneTec.Platform.XcpOnFlexRayDeviceExtension")]
         [LocalizableDisplayName("IDS_DISPLAY_NAME_INTERPOLATE_TIMESTAMP_VALUES", "torneTec.PlatformObjects.Properties.Resources", "torneTec.Platform.XcpOnFlexRayDeviceExtension")]
         [SortOrder(30)]
@@ -421,8 +421,7 @@ namespace torneTec.PlatformObjects
                 }
                 // The device stores this flag as a string. Only "0" reads as false: "1", "yes" and
                 // even null read as true. A non-string value throws InvalidCastException.
-                bool ret = (("0" == (string)tValue) ? false : true);
-                return ret;
+                return "0" != (string)tValue;
             }
             set
             {
@@ -442,7 +441,7 @@ namespace torneTec.PlatformObjects
             }
         }
 
-        [DependencyInvokeBinding("ConnectionState", (object)ConnectionState.Disconnected)]
+        [DependencyInvokeBinding("ConnectionState", ConnectionState.Disconnected)]
         [HelpID(50331675)]
         [SortOrder(20)]
         [LocalizableDisplayName("IDS_DISPLAY_NAME_COMMUNICATION_THREAD_PRIORITY", "torneTec.PlatformObjects.Properties.Resources", "torneTec.Platform.XcpOnFlexRayDeviceExtension")]
@@ -451,7 +450,6 @@ namespace torneTec.PlatformObjects
         {
             get
             {
-                XCPThreadPriority tValue = XCPThreadPriority.ThreadPriorityNormal;
                 Object tempValue = null;
                 if (!m_basePlatform.GetDevicePropertyValue(DEV_PROP_FLX_MEASUREMENT_THREAD_PRIO, out tempValue))
                 {
@@ -459,8 +457,7 @@ namespace torneTec.PlatformObjects
                 }
                 // The device returns the priority as one of the three priority strings. Both a
                 // non-string value and any other string throw.
-                tValue = TranslatePriority((string)tempValue);
-                return tValue;
+                return TranslatePriority((string)tempValue);
             }
             set
             {
@@ -474,7 +471,7 @@ namespace torneTec.PlatformObjects
                 {
                     throw new ArgumentException();
                 }
-                Object tValue = TranslatePriority((XCPThreadPriority)value);
+                Object tValue = TranslatePriority(value);
                 if (!m_basePlatform.SetDevicePropertyValue(DEV_PROP_FLX_MEASUREMENT_THREAD_PRIO, tValue))
                 {
                     throw new COMException(CommonResources.IDS_EXCEPT_PROP_WRITE_ERROR);

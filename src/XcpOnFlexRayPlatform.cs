@@ -101,8 +101,7 @@ namespace torneTec.PlatformObjects
         {
             // This GUID names the device extension that the base class looks up; changing it
             // points the platform at a different extension.
-            Guid xcpOnFlexRayDeviceGuid = new Guid("98D32F22-1803-464e-A40B-6AB9DD82867B");
-            return xcpOnFlexRayDeviceGuid;
+            return new Guid("98D32F22-1803-464e-A40B-6AB9DD82867B");
         }
 
         /// <summary>

@@ -227,7 +227,7 @@ namespace torneTec.PlatformObjects.FlexRaySettings
 
                 // The enum is recovered from the string that was just written. It always equals
                 // value, because the two mappings are inverse.
-                FlexRayControllerConfiguration configMethod = String2ConfigMethod((String)val);
+                FlexRayControllerConfiguration configMethod = String2ConfigMethod(val);
 
                 // The flag is updated before ControllerConfiguration is announced, so handlers
                 // already see the matching path visibility.

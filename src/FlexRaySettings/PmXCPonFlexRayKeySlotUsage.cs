@@ -310,13 +310,10 @@ namespace torneTec.PlatformObjects.FlexRaySettings
                 // refuses even valid values.
                 m_Platform.CheckDeviceStateDisconnected();
 
-                int slotID = 0;
-                slotID = value;
-
                 // The slot identifier is kept within 0..2047; the value actually written is the
                 // one the helper returns, for example a request of 3000 stores whatever
                 // DoIntRangeCheck gives back for it.
-                slotID = FlexRayRangeCheckHelper.DoIntRangeCheck(slotID,
+                int slotID = FlexRayRangeCheckHelper.DoIntRangeCheck(value,
                     0, 2047, m_Platform);
 
                 if (m_Platform.SetDevicePropertyValue(DEV_PROP_KEY_SLOT_USAGE_SLOT_ID, slotID) == false)

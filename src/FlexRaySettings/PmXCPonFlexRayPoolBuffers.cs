@@ -201,8 +201,7 @@ namespace torneTec.PlatformObjects.FlexRaySettings
 
         public PmXCPonFlexRayPoolBuffer Add()
         {
-            PmXCPonFlexRayPoolBuffer buffer = null;
-            buffer = new PmXCPonFlexRayPoolBuffer(this.m_BasePlatform, this);
+            PmXCPonFlexRayPoolBuffer buffer = new PmXCPonFlexRayPoolBuffer(this.m_BasePlatform, this);
             if (buffer != null)
             {
                 // The buffer joins the list before it is registered through AddPoolBuffer, so it

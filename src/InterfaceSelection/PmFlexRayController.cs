@@ -221,7 +221,7 @@ namespace torneTec.PlatformObjects.InterfaceSelection
                     STAInvoker.STACallWrapper<IPmFlexRayInterface> method =
                         (STAInvoker.STACallWrapper<IPmFlexRayInterface>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<IPmFlexRayInterface>), this,
                         "torneTec.PlatformManagement.Automation.IPmFlexRayController.get_Interface");
-                    return (IPmFlexRayInterface)m_STAInvoker.Call<IPmFlexRayInterface>(method);
+                    return m_STAInvoker.Call<IPmFlexRayInterface>(method);
                 }
                 else
                 {
@@ -251,7 +251,7 @@ namespace torneTec.PlatformObjects.InterfaceSelection
                     STAInvoker.STACallWrapper<int> method =
                         (STAInvoker.STACallWrapper<int>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<int>), this,
                         "torneTec.PlatformManagement.Automation.IPmFlexRayController.get_ControllerIndex");
-                    return (int)m_STAInvoker.Call<int>(method);
+                    return m_STAInvoker.Call<int>(method);
                 }
                 else
                 {

@@ -131,17 +131,17 @@ namespace torneTec.PlatformObjects.InterfaceSelection
             foreach (FlexRayCtrInfo HwController in HwControllers)
             {
                 // A hardware record whose vendor name is not in the collection is skipped.
-                PmFlexRayInterfaceVendor HwVendor = (PmFlexRayInterfaceVendor)m_Vendors.ItemInternal(HwController.VendorName);
+                PmFlexRayInterfaceVendor HwVendor = m_Vendors.ItemInternal(HwController.VendorName);
                 if (HwVendor != null)
                 {
-                    PmFlexRayInterfaces HwInterfaces = (PmFlexRayInterfaces)HwVendor.AvailableInterfaces;
+                    PmFlexRayInterfaces HwInterfaces = HwVendor.AvailableInterfaces;
                     IPmFlexRayInterface HwCurrentInterface = null;
 
                     // The serial-number lookup is only done on a non-empty collection. Otherwise
                     // HwCurrentInterface stays null and a new interface is created.
                     if (HwInterfaces.Count > 0)
                     {
-                        HwCurrentInterface = (PmFlexRayInterface)HwInterfaces.Item(HwController.InterfaceSerialNumber);
+                        HwCurrentInterface = HwInterfaces.Item(HwController.InterfaceSerialNumber);
                     }
 
                     if (HwCurrentInterface == null)
@@ -210,7 +210,7 @@ namespace torneTec.PlatformObjects.InterfaceSelection
                     }
                 }
 
-                PmFlexRayInterfaces vendor_loc = (PmFlexRayInterfaces)vendor.AvailableInterfaces;
+                PmFlexRayInterfaces vendor_loc = vendor.AvailableInterfaces;
                 foreach (PmFlexRayInterface removableInterface in removableInterfaces)
                 {
                     vendor_loc.Remove(removableInterface);
@@ -413,7 +413,7 @@ namespace torneTec.PlatformObjects.InterfaceSelection
                     STAInvoker.STACallWrapper<bool> method =
                         (STAInvoker.STACallWrapper<bool>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<bool>), this,
                         "torneTec.PlatformManagement.Automation.IPmFlexRayInterfaceSelection.get_AutomaticAssignment");
-                    return (bool)m_STAInvoker.Call<bool>(method);
+                    return m_STAInvoker.Call<bool>(method);
                 }
                 else
                 {
@@ -466,7 +466,7 @@ namespace torneTec.PlatformObjects.InterfaceSelection
                         (STAInvoker.STACallWrapper<IPmFlexRaySelectedController>)Delegate.CreateDelegate(
                         typeof(STAInvoker.STACallWrapper<IPmFlexRaySelectedController>), this,
                         "torneTec.PlatformManagement.Automation.IPmFlexRayInterfaceSelection.get_SelectedController");
-                    return (IPmFlexRaySelectedController)m_STAInvoker.Call<IPmFlexRaySelectedController>(method);
+                    return m_STAInvoker.Call<IPmFlexRaySelectedController>(method);
                 }
                 else
                 {
@@ -497,7 +497,7 @@ namespace torneTec.PlatformObjects.InterfaceSelection
                         (STAInvoker.STACallWrapper<IPmFlexRayInterfaceVendors>)Delegate.CreateDelegate(
                         typeof(STAInvoker.STACallWrapper<IPmFlexRayInterfaceVendors>), this,
                         "torneTec.PlatformManagement.Automation.IPmFlexRayInterfaceSelection.get_Vendors");
-                    return (IPmFlexRayInterfaceVendors)m_STAInvoker.Call<IPmFlexRayInterfaceVendors>(method);
+                    return m_STAInvoker.Call<IPmFlexRayInterfaceVendors>(method);
                 }
                 else
                 {
@@ -528,7 +528,7 @@ namespace torneTec.PlatformObjects.InterfaceSelection
                         (STAInvoker.STACallWrapper<IPmFlexRayControllers>)Delegate.CreateDelegate(
                         typeof(STAInvoker.STACallWrapper<IPmFlexRayControllers>), this,
                         "torneTec.PlatformManagement.Automation.IPmFlexRayInterfaceSelection.get_AvailableControllers");
-                    return (IPmFlexRayControllers)m_STAInvoker.Call<IPmFlexRayControllers>(method);
+                    return m_STAInvoker.Call<IPmFlexRayControllers>(method);
                 }
                 else
                 {

@@ -79,8 +79,6 @@ namespace torneTec.PlatformObjects.FlexRaySettings.Buffer
         }
         #region IPmXCPonFlexRayChannel Members
 
-        #region IPmXCPonFlexRayChannel Members
-
         PlatformManagement.Automation.FlexRayChannel IPmXCPonFlexRayChannel.Value
         {
             get
@@ -182,7 +180,6 @@ namespace torneTec.PlatformObjects.FlexRaySettings.Buffer
             }
         }
 
-        #endregion
         #endregion
     }
 }

@@ -94,11 +94,11 @@ namespace torneTec.PlatformObjects.FlexRaySettings.Buffer
                 m_platform.CheckDeviceStateDisconnected();
 
                 // Check cycle repetition boundaries
-                int cycleRepetition = FlexRay.FlexRayRangeCheckHelper.DoIntRangeCheck((object)value, 1,
+                int cycleRepetition = FlexRay.FlexRayRangeCheckHelper.DoIntRangeCheck(value, 1,
                     64, m_platform);
 
                 // check for power of 2
-                cycleRepetition = FlexRay.FlexRayRangeCheckHelper.DoPow2RangeCheck((object)cycleRepetition, m_platform);
+                cycleRepetition = FlexRay.FlexRayRangeCheckHelper.DoPow2RangeCheck(cycleRepetition, m_platform);
 
                 // The checked integer is cast back to the enum, so each enum value must equal the
                 // repetition count it names, for example 8 for every eighth cycle.
